@@ -43,10 +43,9 @@ namespace CX7000ClassLibrary
                 // The literal "error" marks a missing key, so a key whose stored value is exactly
                 // "error" is also read as missing.
                 int i = GetPrivateProfileString(IpAppName, IpKeyName, "error", temp, 255, _fileName);
-                // Int16 limits the range to -32768..32767; "40000" or "abc" throws, and the catch
-                // returns Default.
+                // A value that isn't an Int32, such as "abc", throws, and the catch returns Default.
                 if (temp.ToString() == "error") return Default;
-                else return (Convert.ToInt16(temp.ToString()));
+                else return (Convert.ToInt32(temp.ToString()));
             }
             catch
             {
