@@ -11,7 +11,7 @@ example: stubs
 	$(RF) mono example/bin/Debug/net48/example.exe $(RF_PORT) $(BACK) $(PHOTO) $(MEMNO) "$(NAME)"; sleep 1; kill $$!; cat $(RF_FILE); echo; cat CX7000.log
 
 stubs:
-	dpkg -s mono-devel socat >/dev/null 2>&1 || (apt-get update && apt-get install -y mono-devel socat)
+	dpkg -s mono-devel socat >/dev/null 2>&1 || (apt-get update && DEBIAN_FRONTEND=noninteractive apt-get install -y mono-devel socat)
 	for s in kernel32 CX7000 serialpty; do gcc -shared -fPIC -o stubs/lib$$s.so stubs/$$s.c; done
 
 .PHONY: test example stubs

@@ -31,8 +31,9 @@ namespace CX7000ClassLibrary
 
         static Bitmap Card(string card)
         {
-            Assert.EndsWith("print /tmp/" + card + "\n", Log);
-            return new Bitmap("/tmp/" + card);
+            card = Path.GetTempPath() + card;
+            Assert.EndsWith("print " + card + "\n", Log);
+            return new Bitmap(card);
         }
 
         static void AssertDark(string card, int left, int top)
