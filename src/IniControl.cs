@@ -108,8 +108,7 @@ namespace CX7000ClassLibrary
         public static bool setIni(string fileName, string IpAppName, string IpKeyName, string IpValue)
         {
             string _fileName = fileName;
-            WritePrivateProfileString(IpAppName, IpKeyName, IpValue, _fileName);
-            return true;
+            return WritePrivateProfileString(IpAppName, IpKeyName, IpValue, _fileName);
         }
 
         /// <summary>
@@ -125,8 +124,7 @@ namespace CX7000ClassLibrary
         {
             // The parts are joined as they are, so filePath must end with a path separator.
             string _fileName = filePath + fileName;
-            WritePrivateProfileString(IpAppName, IpKeyName, IpValue, _fileName);
-            return true;
+            return WritePrivateProfileString(IpAppName, IpKeyName, IpValue, _fileName);
         }
     }
 }
