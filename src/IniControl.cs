@@ -36,13 +36,12 @@ namespace CX7000ClassLibrary
         {            
             try
             {
-                string _fileName = fileName;
                 // With a size of 255 the returned value holds at most 254 characters, because the
                 // terminator takes one slot, and longer values are cut.
                 StringBuilder temp = new StringBuilder(255);
                 // The literal "error" marks a missing key, so a key whose stored value is exactly
                 // "error" is also read as missing.
-                int i = GetPrivateProfileString(IpAppName, IpKeyName, "error", temp, 255, _fileName);
+                GetPrivateProfileString(IpAppName, IpKeyName, "error", temp, 255, fileName);
                 // A value that isn't an Int32, such as "abc", throws, and the catch returns Default.
                 if (temp.ToString() == "error") return Default;
                 else return (Convert.ToInt32(temp.ToString()));
@@ -62,9 +61,8 @@ namespace CX7000ClassLibrary
         /// <returns>回傳 True/False</returns>
         public static bool ReadBool(string fileName, string IpAppName, string IpKeyName)
         {
-            string _fileName = fileName;
             StringBuilder temp = new StringBuilder(255);
-            int i = GetPrivateProfileString(IpAppName, IpKeyName, "error", temp, 255, _fileName);
+            GetPrivateProfileString(IpAppName, IpKeyName, "error", temp, 255, fileName);
             // The match is exact and case-sensitive: only "True" or "1" gives true, while "true",
             // "TRUE" or a missing key give false.
             if (temp.ToString() == "True" || temp.ToString() == "1") return (true);
@@ -81,9 +79,8 @@ namespace CX7000ClassLibrary
         /// <returns>回傳字串</returns>        
         public static string ReadString(string fileName, string IpAppName, string IpKeyName, string Default)
         {
-            string _fileName = fileName;
             StringBuilder temp = new StringBuilder(255);
-            int i = GetPrivateProfileString(IpAppName, IpKeyName, "error", temp, 255, _fileName);
+            GetPrivateProfileString(IpAppName, IpKeyName, "error", temp, 255, fileName);
             // There is no try here, unlike ReadInteger.
             if (temp.ToString() == "error") return Default;
             else return temp.ToString();
@@ -91,9 +88,8 @@ namespace CX7000ClassLibrary
 
         public static string getIni(string fileName, string IpAppName, string IpKeyName)
         {
-            string _fileName = fileName;
             StringBuilder temp = new StringBuilder(255);
-            int i = GetPrivateProfileString(IpAppName, IpKeyName, "error", temp, 255, _fileName);
+            GetPrivateProfileString(IpAppName, IpKeyName, "error", temp, 255, fileName);
             // A missing key returns the literal "error" instead of a default.
             return (temp.ToString());
         }
@@ -107,8 +103,7 @@ namespace CX7000ClassLibrary
         /// <returns>回傳 True/False</returns>
         public static bool setIni(string fileName, string IpAppName, string IpKeyName, string IpValue)
         {
-            string _fileName = fileName;
-            return WritePrivateProfileString(IpAppName, IpKeyName, IpValue, _fileName);
+            return WritePrivateProfileString(IpAppName, IpKeyName, IpValue, fileName);
         }
 
         /// <summary>
